@@ -159,3 +159,15 @@ public static class Game
         Stats.Renew();
     }
 }
+
+/// <summary>
+/// Thrown by Game.JumpToLevel for a level with no scene; Game.JumpToNextLevel takes it as the end of
+/// the last level.
+/// </summary>
+[Serializable]
+class SceneLoadException : Exception
+{
+    public SceneLoadException(string message) : base(message)
+    {
+    }
+}
