@@ -73,17 +73,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: Start where due, Update, FixedUpdate and the rigidbody step, OnGUI; then the
+        /// One frame: Start where due, then Update, FixedUpdate and the rigidbody step, OnGUI; then the
         /// destroys and the scene load of the frame take effect, and the frame is paced to its step.
         /// </summary>
         public static void Frame()
         {
+            StartDue();
             List<MonoBehaviour> behaviours = Live<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
-            {
-                behaviour.started = true;
-                Send(behaviour, "Start");
-            }
             ForEach(behaviours, "Update");
             ForEach(behaviours, "FixedUpdate");
             foreach (Rigidbody body in Live<Rigidbody>())
@@ -120,11 +116,24 @@ namespace UnityEngine
             clock.Restart();
         }
 
+        /// <summary>
+        /// Start for each active script that hasn't had it. Every frame begins with it, and the
+        /// host calls it before it sends an input event, as the engine runs Start before those.
+        /// </summary>
+        public static void StartDue()
+        {
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => !b.started).ToList())
+            {
+                behaviour.started = true;
+                Send(behaviour, "Start");
+            }
+        }
+
         private static void ForEach(List<MonoBehaviour> behaviours, string message)
         {
             foreach (MonoBehaviour behaviour in behaviours)
             {
-                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy && behaviour.gameObject.InScene)
+                if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy && behaviour.gameObject.InScene)
                 {
                     Send(behaviour, message);
                 }
@@ -181,7 +190,6 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
-                Console.WriteLine(e.InnerException.StackTrace);
             }
         }
 
