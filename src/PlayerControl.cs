@@ -197,5 +197,7 @@ public class PlayerControl : MonoBehaviour
 
     public void SetPlayerVisualComponentVisibility(bool isVisible)
     {
+        // The Character child holds the model, its bones and the held item.
+        transform.Find("Character").gameObject.SetActive(isVisible);
     }
 }

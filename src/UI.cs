@@ -16,6 +16,13 @@ public static class UI
                 Game.NewGame();
                 break;
 
+            case "Continue":
+                // Starts the highest unlocked level through JumpToNextLevel, which shows the
+                // credits when every level is done.
+                Game.Stats.runningLevel = Game.Stats.currentLevel - 1;
+                Game.JumpToNextLevel();
+                break;
+
             case "Quit":
                 Game.Quit();
                 break;

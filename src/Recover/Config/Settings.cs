@@ -1,10 +1,13 @@
+using System.IO;
+
+using Newtonsoft.Json;
+
 using Recover.Config.Models;
 
 namespace Recover.Config
 {
     /// <summary>
-    /// Every load returns a new GameConfig and saving does nothing, so the config file name is
-    /// never read.
+    /// Keeps the GameConfig as JSON in the config file, in the working directory.
     /// </summary>
     public class Settings
     {
@@ -12,16 +15,17 @@ namespace Recover.Config
 
         public static GameConfig LoadDefaultConfigOrNew()
         {
-            return new GameConfig();
+            return File.Exists(DEFAULT_CONFIG_FILE) ? LoadDefaultConfig() : new GameConfig();
         }
 
         public static GameConfig LoadDefaultConfig()
         {
-            return new GameConfig();
+            return JsonConvert.DeserializeObject<GameConfig>(File.ReadAllText(DEFAULT_CONFIG_FILE));
         }
 
         public static void SaveDefaultConfig(GameConfig config)
         {
+            File.WriteAllText(DEFAULT_CONFIG_FILE, JsonConvert.SerializeObject(config));
         }
     }
 }
