@@ -12,6 +12,8 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class Host
 {
+    private static readonly KeyCode[] NoKeys = new KeyCode[0];
+
     /// <summary>
     /// Runs one command; a line it doesn't understand is reported and false is returned.
     /// </summary>
@@ -33,16 +35,16 @@ public static class Host
                         }
                         keys.Add(key);
                     }
-                    return keys.Count > 0 && words.Length == 3 && Frames((int)numbers[1], keys, 0, 0, 0) && Frames(1, keys.Take(0), 0, 0, 0) || Refuse(line);
+                    return keys.Count > 0 && words.Length == 3 && Frames((int)numbers[1], keys, 0, 0, 0) && Frames(1, NoKeys, 0, 0, 0) || Refuse(line);
                 }
             case "mouse":
-                return words.Length == 4 && Frames((int)numbers[2], new KeyCode[0], numbers[0], numbers[1], 0) || Refuse(line);
+                return words.Length == 4 && Frames((int)numbers[2], NoKeys, numbers[0], numbers[1], 0) || Refuse(line);
             case "scroll":
-                return words.Length == 2 && Frames(1, new KeyCode[0], 0, 0, numbers[0]) || Refuse(line);
+                return words.Length == 2 && Frames(1, NoKeys, 0, 0, numbers[0]) || Refuse(line);
             case "lmb":
-                return Frames(1, new[] { KeyCode.Mouse0 }, 0, 0, 0) && Frames(1, new KeyCode[0], 0, 0, 0);
+                return Frames(1, new[] { KeyCode.Mouse0 }, 0, 0, 0) && Frames(1, NoKeys, 0, 0, 0);
             case "wait":
-                return words.Length == 2 && Frames((int)numbers[0], new KeyCode[0], 0, 0, 0) || Refuse(line);
+                return words.Length == 2 && Frames((int)numbers[0], NoKeys, 0, 0, 0) || Refuse(line);
             case "click":
                 {
                     Engine.StartDue();
@@ -52,7 +54,7 @@ public static class Host
                         return Refuse("No such button: " + rest);
                     }
                     Engine.Send(button.gameObject, "OnMouseUp");
-                    return Frames(1, new KeyCode[0], 0, 0, 0);
+                    return Frames(1, NoKeys, 0, 0, 0);
                 }
             case "press":
                 {
@@ -63,7 +65,7 @@ public static class Host
                         return Refuse("No such button: " + rest);
                     }
                     button.onClick.Invoke();
-                    return Frames(1, new KeyCode[0], 0, 0, 0);
+                    return Frames(1, NoKeys, 0, 0, 0);
                 }
             default:
                 return Refuse("Unknown command: " + line);
