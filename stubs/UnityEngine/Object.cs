@@ -71,11 +71,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (T found in Engine.Live<T>())
-            {
-                return found;
-            }
-            return null;
+            return Engine.Live<T>().FirstOrDefault();
         }
     }
 
