@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static string sceneToLoad;
         private static bool building;
         private static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -89,17 +89,9 @@ namespace UnityEngine
             GUI.drawn.Clear();
             ForEach(behaviours, "OnGUI");
 
-            foreach (Object obj in doomed.ToArray())
+            foreach (GameObject gameObject in doomed.ToArray())
             {
-                if (obj is GameObject gameObject)
-                {
-                    DestroyNow(gameObject);
-                }
-                else if (obj is Component component)
-                {
-                    component.destroyed = true;
-                    component.gameObject.components.Remove(component);
-                }
+                DestroyNow(gameObject);
             }
             doomed.Clear();
             if (sceneToLoad != null)

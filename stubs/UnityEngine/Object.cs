@@ -47,11 +47,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes effect at the end of the frame.
+        /// Takes effect at the end of the frame; the scripts destroy only game objects.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            Engine.doomed.Add(obj);
+            Engine.doomed.Add((GameObject)obj);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
