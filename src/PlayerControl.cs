@@ -35,7 +35,7 @@ public class PlayerControl : MonoBehaviour
     }
     public float CurrentStrafeSpeed
     {
-        get { return strafeSpeed; }
+        get { return currentStrafeSpeed; }
     }
     public float CurrentLookY
     {
@@ -181,12 +181,12 @@ public class PlayerControl : MonoBehaviour
     {
         if(Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
         {
-            if (Input.GetKey(KeyCode.RightArrow))
+            if (Input.GetKeyDown(KeyCode.RightArrow))
             {
                 Game.JumpToNextLevel();
             }
 
-            if (Input.GetKey(KeyCode.LeftArrow))
+            if (Input.GetKeyDown(KeyCode.LeftArrow))
             {
                 // On level 1 this asks for level 0, which JumpToLevel rejects with an exception
                 // unless "SceneLevel00" exists.

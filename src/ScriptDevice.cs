@@ -89,6 +89,7 @@ public class ScriptDevice : MonoBehaviour
         Game.deviceObject = this.gameObject;
         isHovering = true;
         hoverTime = DateTime.Now;
+        this.GetComponentInChildren<Renderer>().material = activeMaterial != null ? activeMaterial : defaultMaterial;
     }
 
     protected virtual void Interact()

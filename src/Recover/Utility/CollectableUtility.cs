@@ -56,7 +56,7 @@ namespace Recover.Utility
         {
             if (index < 0 || index >= ItemSlots.Length)
             {
-                throw new ArgumentOutOfRangeException(string.Format(
+                throw new ArgumentOutOfRangeException("index", string.Format(
                         "Item slot index must be between 0 and {0}.",
                         ItemSlots.Length - 1));
             }
@@ -75,7 +75,7 @@ namespace Recover.Utility
         {
         }
 
-        public ItemSlotsFullException(string message) : base(message)
+        public ItemSlotsFullException(string message) : base(null, message)
         {
         }
 
