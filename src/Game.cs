@@ -128,7 +128,7 @@ public static class Game
             // runningLevel changes only when the scene exists, so a failed jump leaves it as it
             // was.
             Stats.runningLevel = levelNumber;
-            SceneManager.LoadScene(string.Format("SceneLevel{0:00}", levelNumber));
+            SceneManager.LoadScene(levelName);
         }
         else
         {

@@ -74,9 +74,9 @@ public class ScriptInteractComputer : ScriptDevice
         base.RefreshState();
 
         var valvesEnabled = true;
-        foreach (var valveD in valves)
+        foreach (var valve in valves)
         {
-            if (!valveD.state)
+            if (!valve.state)
             {
                 valvesEnabled = false;
             }

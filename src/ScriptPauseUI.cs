@@ -16,7 +16,7 @@ public class ScriptPauseUI : MonoBehaviour
     {
         // Replaces the prefab reference with the live instance, so later code always touches the
         // copy in the scene, never the asset.
-        pauseMenuCanvas = Instantiate(pauseMenuCanvas, new Vector3(0, 0, 0), Quaternion.identity);
+        pauseMenuCanvas = Instantiate(pauseMenuCanvas, Vector3.zero, Quaternion.identity);
         this.theCanvas = pauseMenuCanvas.GetComponent<Canvas>();
         // Starts hidden; Escape or a button click is the only thing that shows or hides it.
         this.theCanvas.enabled = false;
